@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using LM;
-using Gamekit3D;
 
 /// <summary>
 /// attach this mb to Damageable component is receiving Damage

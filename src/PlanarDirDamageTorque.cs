@@ -1,6 +1,5 @@
 using UnityEngine;
 using LM;
-using Gamekit3D;
 
 
 /// <summary>

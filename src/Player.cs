@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Gamekit3D;
 using UnityEngine.Events;
 
 public class Player : MonoBehaviour

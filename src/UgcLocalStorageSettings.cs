@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using Ookii.Dialogs;
 
 /// <summary>
 /// Ugc local storage settings.

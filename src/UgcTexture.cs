@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using UnityEngine;
 using System.Collections;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Ugc texture.

@@ -1,0 +1,5 @@
+public enum GameMessageTypes
+{
+    Finish,
+    PlayerDead
+}

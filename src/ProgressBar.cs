@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[RequireComponent(typeof(Image))]
+public class ProgressBar : MonoBehaviour
+{
+    public float CurrentProgress
+    {
+        get => GetComponent<Image>().fillAmount;
+        set => GetComponent<Image>().fillAmount = value;
+    }
+}

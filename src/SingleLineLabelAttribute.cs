@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace LM
+{
+    public class SingleLineLabelAttribute : PropertyAttribute { }
+}

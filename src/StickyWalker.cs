@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class StickyWalker : MonoBehaviour
+{
+    public ValueScaler SpeedScale { get; set; }
+}

@@ -1,0 +1,8 @@
+using System;
+using UnityEngine.Events;
+
+namespace rennobex.extensionOut
+{
+    [Serializable]
+    public class UnityEventString : UnityEvent<string> { }
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class ValueScaler
+{
+    public float multiplier = 1;
+}
