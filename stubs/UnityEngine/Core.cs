@@ -76,7 +76,9 @@ public class Object
         }
         foreach (var child in source.transform.children)
         {
-            CopyHierarchy(child.gameObject, map).transform.SetParent(copy.transform, false);
+            GameObject childCopy = CopyHierarchy(child.gameObject, map);
+            childCopy.transform.SetParent(copy.transform, false);
+            childCopy.active = child.gameObject.active;
         }
         return copy;
     }
