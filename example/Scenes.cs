@@ -90,8 +90,9 @@ public static class Scenes
 
     static void MakeGameShared()
     {
-        Make("Main Camera", null).tag = "MainCamera";
-        GameObject.FindWithTag("MainCamera").AddComponent<Camera>();
+        GameObject camera = Make("Main Camera", null);
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
         GameObject bar = Make("Sleepiness Bar", null);
         sleepinessBar = bar.AddComponent<ProgressBar>();
         bar.AddComponent<PlayerSleeperProgressDisplayer>().progressBar = sleepinessBar;
