@@ -45,6 +45,12 @@ public class AudioClipSettingChangeByGenre : MonoBehaviour
         
     }
 
+    void OnDestroy()
+    {
+        myGenreSetting.onSetToMan.RemoveListener(ChangeToManVersion);
+        myGenreSetting.onSetToWoman.RemoveListener(ChangeToWomanVersion);
+    }
+
     public void ChangeToManVersion()
     {
         targetAuduioClipPlaySetttingPlayer.clipSetting = manAudioSettingVersion;

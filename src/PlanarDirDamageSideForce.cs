@@ -114,7 +114,7 @@ public class PlanarDirDamageSideForce : PlanarDirDamageReactor
 
             // Example: with forceOutValue 0.1, a start of 2.1 and a current 1.1, forceScale is
             // 0.5. InverseLerp clamps, so speeds above the start still give 1.
-            targetRigidbody.AddForce(planarSideForce * forceScale, ForceMode.Acceleration);
+            targetRigidbody.AddForce(planarSideForce * forceScale, forceMode);
             yield return new WaitForFixedUpdate();
         }
 

@@ -32,9 +32,13 @@ public class UgcTexture
         private set
         {
             // The event fires only when the reference actually changes, so assigning the same
-            // texture twice raises TextureChanged once.
+            // texture twice raises TextureChanged once. The texture replaced is destroyed.
             if (texture != value)
             {
+                if (texture != null)
+                {
+                    UnityEngine.Object.Destroy(texture);
+                }
                 texture = value;
 
                 UnityEngine.Debug.LogFormat("Texture Changed");

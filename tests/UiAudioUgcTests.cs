@@ -145,7 +145,7 @@ public class UiAudioUgcTests : StandInTest
         Assert.NotSame(read, texture.Texture);
         Assert.Equal((2, 1), (texture.Texture.width, texture.Texture.height));
         texture.DeleteTexture();
-        Assert.True(texture.Texture == null && read != null);
+        Assert.True(texture.Texture == null && read == null);
         Assert.Equal(3, changes);
         Directory.Delete(folder, true);
     }
