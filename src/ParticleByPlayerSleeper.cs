@@ -47,7 +47,6 @@ public class ParticleByPlayerSleeper : MonoBehaviour
         if (burstCount > 0)
         {
             var particle = GetComponent<ParticleSystem>();
-            var emission = particle.emission;
             particle.Emit(burstCount);
         }
     }
