@@ -60,8 +60,8 @@ public class ParticleByPlayerSleeper : MonoBehaviour
         var emission = particle.emission;
         // The rate is the sum of both curves, reset every frame. Example: progress 1 and sps 0.5
         // give 2 + 2 = 4 per second. Below progress 0.5 only the sps curve adds anything.
-        var p = emissionBySleepProgress.Evaluate(sleeper.SleepinessProgress);
-        p += emissionByConstantSps.Evaluate(sleeper.ConstantSleepnessPerSecond);
-        emission.rateOverTimeMultiplier = p;
+        var rate = emissionBySleepProgress.Evaluate(sleeper.SleepinessProgress);
+        rate += emissionByConstantSps.Evaluate(sleeper.ConstantSleepnessPerSecond);
+        emission.rateOverTimeMultiplier = rate;
     }
 }

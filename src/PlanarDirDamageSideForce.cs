@@ -49,17 +49,17 @@ public class PlanarDirDamageSideForce : PlanarDirDamageReactor
     {
         get
         {
-            var r = forceOutValue;
+            var value = forceOutValue;
             if (forceFadeOutBy == ForceFadeOutByValueTypes.AngularVelocity)
             {
-                r = targetRigidbody.angularVelocity.magnitude;
+                value = targetRigidbody.angularVelocity.magnitude;
             }
             else if (forceFadeOutBy == ForceFadeOutByValueTypes.Velocity)
             {
-                r = targetRigidbody.velocity.magnitude;
+                value = targetRigidbody.velocity.magnitude;
             }
 
-            return r;
+            return value;
         }
     }
     /// <summary>
